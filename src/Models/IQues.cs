@@ -1,0 +1,7 @@
+namespace StackTutorial.Models
+{
+   internal interface IQues
+    {
+        void Save(Question p);
+    }
+}

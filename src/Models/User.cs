@@ -1,0 +1,31 @@
+namespace StackTutorial.Models
+{
+    using System.Collections.Generic;
+    using System.ComponentModel.DataAnnotations.Schema;
+    using System.ComponentModel.DataAnnotations;
+    
+
+    // Metadata class to map properties
+    [MetadataType(typeof(UserMetadata))]
+    public partial class User
+    {
+        // Constructor
+        public User()
+        {
+            this.Articles = new HashSet<Article>();
+            this.Questions = new HashSet<Question>();
+        }
+        // Properties
+        public int Id { get; set; }
+        public string email { get; set; }
+        public string pass { get; set; }
+        public string name { get; set; }
+        public string image { get; set; }
+        public string Cpass { get; set; }
+        public string session { get; set; }
+
+        // Nav Properties
+        public virtual ICollection<Article> Articles { get; set; }
+        public virtual ICollection<Question> Questions { get; set; }
+    }
+}
