@@ -6,6 +6,8 @@ using Microsoft.Web.Infrastructure.DynamicModuleHelper;
 using Ninject;
 using Ninject.Web.Common;
 
+[assembly: PreApplicationStartMethod(typeof(StackTutorial.App_Start.NinjectWebCommon), "Start")]
+
 namespace StackTutorial.App_Start
 {
     public static class NinjectWebCommon 

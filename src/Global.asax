@@ -1,0 +1,1 @@
+<%@ Application Inherits="StackTutorial.MvcApplication" Language="C#" %>
