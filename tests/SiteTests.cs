@@ -63,14 +63,16 @@ namespace StackTutorial.Tests
         {
             var photo = "p" + id + ".jpg";
             Assert.Equal("/", Path(await SignUp("Ann", "ann" + id + "@x.example", "pw", "pw", photo)));
-            Assert.Equal(new byte[] { 1, 2, 3 }, await client.GetByteArrayAsync("/Files/" + photo));
             var home = await LogIn("ann" + id + "@x.example", "pw");
             Assert.Contains("Welcome!  Ann", home);
-            Assert.Contains("/Files/" + photo, home);
+            var image = Regex.Match(home, "/Files/[0-9a-f]{32}.jpg").Value;
+            Assert.Equal(new byte[] { 1, 2, 3 }, await client.GetByteArrayAsync(image));
             Assert.Contains("ann" + id, await client.GetStringAsync("/Account/Details"));
 
             Assert.Equal("/", Path(await SignUp("Bob", "bob" + id + "@x.example", "pw", "pw", "")));
             Assert.Contains("/Files/be9317f9b8.jpg", await LogIn("bob" + id + "@x.example", "pw"));
+            await SignUp("Cal", "cal" + id + "@x.example", "pw", "pw", photo);
+            Assert.DoesNotContain(image, await LogIn("cal" + id + "@x.example", "pw"));
         }
 
         [Fact]
@@ -81,6 +83,8 @@ namespace StackTutorial.Tests
             var r = await SignUp("Cy", email, "pw", "other", "");
             Assert.Equal("/Account/Signup", Path(r));
             Assert.Contains("do not match", await r.Content.ReadAsStringAsync());
+            r = await SignUp("Cy", email, "pw", "pw", "notes.txt");
+            Assert.Contains("must be a .jpg", await r.Content.ReadAsStringAsync());
             Assert.Equal("\"Email available!\"", await client.GetStringAsync("/Account/CheckUserName?e=" + email));
 
             await SignUp("Cy", email, "pw", "pw", "");
@@ -94,7 +98,7 @@ namespace StackTutorial.Tests
             var email = "dee" + id + "@x.example";
             await SignUp("Dee", email, "pw", "pw", "");
             var wrong = await LogIn(email, "bad");
-            Assert.StartsWith("/Account/login ", wrong);
+            Assert.StartsWith("/Account/validatelogin ", wrong);
             Assert.DoesNotContain("Welcome!", wrong);
             Assert.StartsWith("/ ", await LogIn(email, "pw"));
             var r = await client.GetAsync("/Account/logout");
@@ -108,6 +112,7 @@ namespace StackTutorial.Tests
         [Fact]
         public async Task ArticlesAreSavedListedAndSearched()
         {
+            Assert.Equal("/Account/login", Path(await Post("/Home/Save", "title", "gamma" + id, "Art", "x")));
             await SignUp("Eve", "eve" + id + "@x.example", "pw", "pw", "");
             await LogIn("eve" + id + "@x.example", "pw");
             Assert.Equal("/", Path(await Post("/Home/Save", "title", "alpha" + id, "Art", "text " + id)));
@@ -123,6 +128,7 @@ namespace StackTutorial.Tests
         [Fact]
         public async Task QuestionIsSavedAndListed()
         {
+            Assert.Equal("/Account/login", Path(await Post("/Home/SaveQ", "Ques", "how " + id)));
             await SignUp("Fay", "fay" + id + "@x.example", "pw", "pw", "");
             await LogIn("fay" + id + "@x.example", "pw");
             Assert.Equal("/", Path(await Post("/Home/SaveQ", "Ques", "why " + id)));
@@ -139,13 +145,16 @@ namespace StackTutorial.Tests
         [Fact]
         public async Task AdminAddsAndDeletesUser()
         {
+            Assert.Equal("/Account/login", Path(await client.GetAsync("/Admin")));
             await SignUp("Admin", "Admin@mail.example", "admin", "admin", "");
             await LogIn("Admin@mail.example", "admin");
-            Assert.Equal("/Admin", Path(await Post("/Admin/AddUser", "name", "Gus", "email", "gus" + id + "@x.example", "pass", "pw", "Cpass", "pw")));
+            var token = Regex.Match(await client.GetStringAsync("/Admin/Add"), "Token\" type=\"hidden\" value=\"([^\"]+)").Groups[1].Value;
+            Assert.Equal("/Admin", Path(await Post("/Admin/AddUser", "__RequestVerificationToken", token, "name", "Gus", "email", "gus" + id + "@x.example", "pass", "pw", "Cpass", "pw")));
             var list = await client.GetStringAsync("/Admin");
             var delete = Regex.Match(list, "gus" + id + "@x.example</td><td><a href=\"([^\"]+)\"").Groups[1].Value;
             Assert.StartsWith("/Admin/Delete/", delete);
             await client.GetAsync(delete);
+            Assert.Equal("/Admin", Path(await client.GetAsync(delete)));
             Assert.DoesNotContain("gus" + id, await client.GetStringAsync("/Admin"));
         }
     }

@@ -57,7 +57,7 @@ namespace StackTutorial.Controllers
             User u = null;
             try
             {
-                u = db.Users.Where(x => x.email.Equals(l.email) && x.pass.Equals(l.pass)).First();
+                u = db.Users.Where(x => x.email.Equals(l.email) && x.pass.Equals(l.pass)).FirstOrDefault();
 
             }
             catch
@@ -99,6 +99,15 @@ namespace StackTutorial.Controllers
                 {
                     fileName = "be9317f9b8.jpg";
                 } 
+                else if (!new[] { ".jpg", ".jpeg", ".png", ".gif" }.Contains(System.IO.Path.GetExtension(fileName).ToLower()))
+                {
+                    ModelState.AddModelError("image", "The photo must be a .jpg, .png or .gif file.");
+                    return View(p);
+                }
+                else
+                {
+                    fileName = System.Guid.NewGuid().ToString("N") + System.IO.Path.GetExtension(fileName);
+                }
                 var path = Server.MapPath("/Files/" + fileName);
                 if (f.ContentLength > 0)
                 {

@@ -11,6 +11,14 @@ namespace StackTutorial.Controllers
     {
         private stackdbEntities4 db = new stackdbEntities4();
 
+        protected override void OnAuthorization(AuthorizationContext filterContext)
+        {
+            if (!"Admin@mail.example".Equals(Session["email"]))
+            {
+                filterContext.Result = RedirectToAction("login", "Account");
+            }
+        }
+
         // GET: Admin
         public ActionResult Index()
         {
@@ -36,8 +44,11 @@ namespace StackTutorial.Controllers
         public ActionResult Delete(int id)
         {
             User st = db.Users.Find(id);
-            db.Users.Remove(st);
-            db.SaveChanges();
+            if (st != null)
+            {
+                db.Users.Remove(st);
+                db.SaveChanges();
+            }
             return RedirectToAction("Index","Admin");
         }
 
@@ -63,6 +74,7 @@ namespace StackTutorial.Controllers
             return View();
         }
 
+        [ValidateAntiForgeryToken]
         public ActionResult AddUser(User st)
         {
             db.Users.Add(st);

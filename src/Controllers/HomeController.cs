@@ -106,6 +106,7 @@ namespace StackTutorial.Controllers
         [HttpPost]
         public ActionResult Save(Article p)
         {
+            if (Session["id"] == null) return RedirectToAction("login", "Account");
             p.UID = (int)Session["id"]; p.Usession = Session["name"].ToString(); db.Articles.Add(p);
             db.SaveChanges(); return RedirectToAction("Index", "Home", new { m = "" });
         }
@@ -181,6 +182,7 @@ namespace StackTutorial.Controllers
         [HttpPost]
         public ActionResult SaveQ(Models.Question p)
         {
+            if (Session["id"] == null) return RedirectToAction("login", "Account");
             p.UID = (int)Session["id"];
             db.Questions.Add(p);
             db.SaveChanges(); return RedirectToAction("Index", "Home", new { m = "" });
@@ -191,7 +193,7 @@ namespace StackTutorial.Controllers
             List<Article> r = new List<Article>();
             foreach (Article i in as1)
             {
-                if (i.title.Contains(v) || i.title.Equals(v))
+                if (i.title != null && (i.title.Contains(v ?? "") || i.title.Equals(v)))
                 {
                     r.Add(i);
                 }
