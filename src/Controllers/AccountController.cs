@@ -19,12 +19,10 @@ namespace StackTutorial.Controllers
             {
                 if (x.email == e)
                 {
-                    var y ="Email already registered";
-                    return Json(y, JsonRequestBehavior.AllowGet);
+                    return Json("Email already registered", JsonRequestBehavior.AllowGet);
                 }
             }
-                var z ="Email available!";
-            return Json(z, JsonRequestBehavior.AllowGet);
+            return Json("Email available!", JsonRequestBehavior.AllowGet);
         }
         public ActionResult forgetpass()
         {

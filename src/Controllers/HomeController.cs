@@ -189,9 +189,8 @@ namespace StackTutorial.Controllers
         }
         public JsonResult Search(string v)
         {
-            List<Article> as1 = db.Articles.ToList();
             List<Article> r = new List<Article>();
-            foreach (Article i in as1)
+            foreach (Article i in db.Articles.ToList())
             {
                 if (i.title != null && (i.title.Contains(v ?? "") || i.title.Equals(v)))
                 {
