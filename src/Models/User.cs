@@ -9,13 +9,11 @@ namespace StackTutorial.Models
     [MetadataType(typeof(UserMetadata))]
     public partial class User
     {
-        // Constructor
         public User()
         {
             this.Articles = new HashSet<Article>();
             this.Questions = new HashSet<Question>();
         }
-        // Properties
         public int Id { get; set; }
         public string email { get; set; }
         public string pass { get; set; }
@@ -24,7 +22,6 @@ namespace StackTutorial.Models
         public string Cpass { get; set; }
         public string session { get; set; }
 
-        // Nav Properties
         public virtual ICollection<Article> Articles { get; set; }
         public virtual ICollection<Question> Questions { get; set; }
     }
